@@ -49,9 +49,9 @@ public class touchscreen : MonoBehaviour
         // from the bottom edge, so these y values are measured from the bottom, while the GUI
         // rects in OnGUI count from the top.
         RacebtnRect = new Rect(Screen.width * 0.85f, Screen.height * 0.076f, Screen.width * 0.115f, Screen.height * 0.2f);
-        BrakebtnRect = new Rect(Screen.width * 0.75f, Screen.height * 0.053f, Screen.width * 0.115f, Screen.height * 0.15f);
+        BrakebtnRect = new Rect(Screen.width * 0.7f, Screen.height * 0.09f, Screen.width * 0.13f, Screen.height * 0.13f);
         LeftbtnRect = new Rect(Screen.width * 0.035f, Screen.height * 0.073f, Screen.width * 0.115f, Screen.height * 0.2f);
-        RightbtnRect = new Rect(Screen.width * 0.17f, Screen.height * 0.073f, Screen.width * 0.115f, Screen.height * 0.2f);
+        RightbtnRect = new Rect(Screen.width * 0.2f, Screen.height * 0.08f, Screen.width * 0.14f, Screen.height * 0.17f);
         isRace = false;
         isBrake = false;
         isLeft =false;
@@ -70,8 +70,9 @@ public class touchscreen : MonoBehaviour
         if (Input.touchCount > 0)
         {
             // Each touch overwrites the four flags, so the last touch decides them. The first flag
-            // of each pair records that some touch hit the button, the second that some touch
-            // missed it.
+            // of each pair records that some touch hit the button this frame, the second that some
+            // touch missed it.
+            chussRace1 = chussRace2 = chussBrake1 = chussBrake2 = chussLeft1 = chussLeft2 = chussRight1 = chussRight2 = false;
             for (int i = 0; i < Input.touchCount; i++)
             {
                 Touch touch = Input.GetTouch(i);

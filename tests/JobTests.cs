@@ -132,6 +132,20 @@ public class JobTests
 			Assert.True (touchscreen.isRace && touchscreen.isRight);
 			Assert.Equal (0.5f, AxisCarController.SteerInput);
 		}
+
+		// Race tapped and lifted while Right stays down; a second finger off the buttons does not bring Race back.
+		Touch (buttons.RightbtnRect);
+		Engine.Frame ();
+		Touch (new Rect (390, 230, 20, 20), buttons.RightbtnRect);
+		Engine.Frame ();
+		Assert.True (touchscreen.isRight && !touchscreen.isRace);
+
+		// Points on the drawn buttons (GUI y 0.85 of the screen from the top): Brake's left part, Race's left edge, Right's right part.
+		foreach (var (x, race, brake, right) in new[] { (0.72f, false, true, false), (0.855f, true, false, false), (0.32f, false, false, true) }) {
+			Input.touches = new[] { new Touch { position = new Vector2 (Screen.width * x, Screen.height * 0.15f) } };
+			Engine.Frame ();
+			Assert.Equal ((race, brake, right), (touchscreen.isRace, touchscreen.isBrake, touchscreen.isRight));
+		}
 	}
 
 	[Fact]
@@ -157,17 +171,16 @@ public class JobTests
 	}
 
 	[Fact]
-	public void TheTruckDrivesAndTurnsWhileRaceIsHeldAndStandsWhileBrakeIsToo ()
+	public void TheTruckDrivesAndTurnsWhileRaceIsHeldAndStandsWhenBrakeIsHeld ()
 	{
 		Touch (buttons.RacebtnRect, buttons.RightbtnRect);
 		Frames (11);
 		Assert.Equal (20f, truck.eulerAngles.y, 3);
 		Assert.True (truck.position.x > 0 && truck.position.z > 1.5f);
 
-		// The Race and Brake hit rects overlap: a touch there holds both.
-		Input.touches = new[] { new Touch { position = new Vector2 (buttons.RacebtnRect.x + 1, buttons.BrakebtnRect.y + buttons.BrakebtnRect.height - 1) } };
+		Touch (buttons.BrakebtnRect);
 		Engine.Frame ();
-		Assert.Equal ((1f, 1f), (AxisCarController.Race, AxisCarController.Brake));
+		Assert.Equal ((0f, 1f), (AxisCarController.Race, AxisCarController.Brake));
 		var stopped = truck.position;
 		Frames (10);
 		Assert.Equal (stopped, truck.position);
