@@ -29,22 +29,22 @@ public class ZombieControls : MonoBehaviour
 						// truck, then attacks in place.
 						if (Vector3.Distance (transform.position, truck.transform.position) >= 6.0f) {
 								if (tag.Contains ("ZombieDifferent")) {
-										gameObject.GetComponent<Animation> ().animation.Play ("walk2");
+										gameObject.GetComponent<Animation> ().Play ("walk2");
 								} else {
-										gameObject.GetComponent<Animation> ().animation.Play ("walk1");
+										gameObject.GetComponent<Animation> ().Play ("walk1");
 								}
 								transform.Translate (0, 0, 0.1f);
 						} else {
 								if (tag.Contains ("ZombieDifferent")) {
-										gameObject.GetComponent<Animation> ().animation.Play ("attack2");
+										gameObject.GetComponent<Animation> ().Play ("attack2");
 								} else {
-										gameObject.GetComponent<Animation> ().animation.Play ("attack1");
+										gameObject.GetComponent<Animation> ().Play ("attack1");
 								}
 								transform.Translate (0, 0, 0);
 						}
 				} else {
 						transform.Translate (0, 0, 0);
-						gameObject.GetComponent<Animation> ().animation.Play ("die");
+						gameObject.GetComponent<Animation> ().Play ("die");
 						GetComponentInChildren<Collider> ().enabled = false;
 						// Update keeps running while dead, so the flag starts the delay only once.
 						if (!dying) {

@@ -164,7 +164,6 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform => gameObject.transform;
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
-		public Animation animation => gameObject.GetComponent<Animation> ();
 		/// <summary>There is no hierarchy here: the object's own component.</summary>
 		public T GetComponentInChildren<T> () where T : Component => gameObject.GetComponent<T> ();
 	}
