@@ -42,7 +42,7 @@ public class touchscreen : MonoBehaviour
     private GameObject newpos;
     private GameObject oldpos;
     private GameObject miss;
-    public bool chussRace1,chussRace2,chussBrake1,chussBrake2,chussLeft1,chussLeft2,chussRight1,chussRight2;
+    public bool raceHit,raceMissed,brakeHit,brakeMissed,leftHit,leftMissed,rightHit,rightMissed;
     private void Start()
     {
         // Hit rects are fractions of the screen size, taken once here. Touch positions count y
@@ -56,65 +56,64 @@ public class touchscreen : MonoBehaviour
         isBrake = false;
         isLeft =false;
         isRight = false;
-        chussRace1 = false;
-        chussRace2 = false;
-        chussLeft1 = false;
-        chussLeft2 = false;
-        chussRight1 = false;
-        chussRight2 = false;
-        chussBrake1 = false;
-        chussBrake2 = false;
+        raceHit = false;
+        raceMissed = false;
+        leftHit = false;
+        leftMissed = false;
+        rightHit = false;
+        rightMissed = false;
+        brakeHit = false;
+        brakeMissed = false;
 
     }
     private void Update() {
         if (Input.touchCount > 0)
         {
-            // Each touch overwrites the four flags, so the last touch decides them. The first flag
-            // of each pair records that some touch hit the button this frame, the second that some
-            // touch missed it.
-            chussRace1 = chussRace2 = chussBrake1 = chussBrake2 = chussLeft1 = chussLeft2 = chussRight1 = chussRight2 = false;
+            // Each touch overwrites the four flags, so the last touch decides them. The Hit and
+            // Missed flags record that some touch hit or missed the button this frame.
+            raceHit = raceMissed = brakeHit = brakeMissed = leftHit = leftMissed = rightHit = rightMissed = false;
             for (int i = 0; i < Input.touchCount; i++)
             {
                 Touch touch = Input.GetTouch(i);
                 if (RacebtnRect.Contains(touch.position))
                 {
                     isRace = true;
-                    chussRace1 = true;
+                    raceHit = true;
                 }
                 else
                 {
                     isRace = false;
-                    chussRace2 = true;
+                    raceMissed = true;
                 }
                 if (BrakebtnRect.Contains(touch.position))
                 {
                     isBrake = true;
-                    chussBrake1 = true;
+                    brakeHit = true;
                 }
                 else
                 {
                     isBrake = false;
-                    chussBrake2 = true;
+                    brakeMissed = true;
                 }
                 if (LeftbtnRect.Contains(touch.position))
                 {
                     isLeft = true;
-                    chussLeft1 = true;
+                    leftHit = true;
                 }
                 else
                 {
                     isLeft = false;
-                    chussLeft2 = true;
+                    leftMissed = true;
                 }
                 if (RightbtnRect.Contains(touch.position))
                 {
                     isRight = true;
-                    chussRight1 = true;
+                    rightHit = true;
                 }
                 else
                 {
                     isRight = false;
-                    chussRight2 = true;
+                    rightMissed = true;
                 }
 
             }
@@ -125,47 +124,47 @@ public class touchscreen : MonoBehaviour
             isBrake = false;
             isLeft = false;
             isRight = false;
-            chussRace1 = false;
-            chussRace2 = false;
-            chussLeft1 = false;
-            chussLeft2 = false;
-            chussRight1 = false;
-            chussRight2 = false;
-            chussBrake1 = false;
-            chussBrake2 = false;
+            raceHit = false;
+            raceMissed = false;
+            leftHit = false;
+            leftMissed = false;
+            rightHit = false;
+            rightMissed = false;
+            brakeHit = false;
+            brakeMissed = false;
         }
         // Restores a flag that the last touch cleared. E.g. touch 0 on Race, touch 1 on Right: the
         // loop ends with isRace false, but both Race flags are set and isRight is true, so Race is
         // held again. These checks apply only with exactly two touches.
-        if(chussRace1 && chussRace2 && isRight && Input.touchCount == 2)
+        if(raceHit && raceMissed && isRight && Input.touchCount == 2)
         {
             isRace = true;
-            chussLeft1 = false;
-            chussLeft2 = false;
+            leftHit = false;
+            leftMissed = false;
         }
-        if (chussRace1 && chussRace2 && isLeft && Input.touchCount == 2)
+        if (raceHit && raceMissed && isLeft && Input.touchCount == 2)
         {
             isRace = true;
-            chussRight1 = false;
-            chussRight2 = false;
+            rightHit = false;
+            rightMissed = false;
         }
-        if (chussBrake1 && chussBrake2 && isLeft && Input.touchCount == 2)
+        if (brakeHit && brakeMissed && isLeft && Input.touchCount == 2)
         {
             isBrake = true;
         }
-        if (chussBrake1 && chussBrake2 && isRight && Input.touchCount == 2)
+        if (brakeHit && brakeMissed && isRight && Input.touchCount == 2)
         {
             isBrake = true;
         }
-        if (chussLeft1 && chussLeft2 && isRace && Input.touchCount == 2)
+        if (leftHit && leftMissed && isRace && Input.touchCount == 2)
         {
-            isLeft = true; chussLeft1 = false;
-            chussLeft2 = false;
+            isLeft = true; leftHit = false;
+            leftMissed = false;
         }
-        if (chussRight1 && chussRight2 && isRace && Input.touchCount == 2)
+        if (rightHit && rightMissed && isRace && Input.touchCount == 2)
         {
-            isRight = true; chussRight1 = false;
-            chussRight2 = false;
+            isRight = true; rightHit = false;
+            rightMissed = false;
         }
         
         // Left takes priority if both steering flags are set.
