@@ -8,13 +8,13 @@ using Xunit;
 /// Runs the scripts of src/ in the stand-in's frame loop, in the scene the example builds. The tests
 /// share static state, so they stay in this one class and run one at a time.
 /// </summary>
-public class JobTests
+public class GameTests
 {
 	readonly touchscreen buttons;
 	readonly Transform truck;
 	readonly ZombieGenerator generator;
 
-	public JobTests ()
+	public GameTests ()
 	{
 		Engine.Reset ();
 		PlayerPrefs.path = Path.GetTempFileName ();
